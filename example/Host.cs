@@ -64,7 +64,7 @@ public static class Host
                 launcher.GetComponent<Rigidbody>().velocity = default;
                 break;
             case "hit":
-                launcher.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = objects.Find(o => o.tag == word[1]) });
+                launcher.gameObject.SendMessage("OnCollisionEnter", new Collision(objects.Find(o => o.tag == word[1])));
                 break;
         }
         Input.mousePosition = mouse;

@@ -13,7 +13,7 @@ namespace UnityEngine.UI
 
     public class Button : Component
     {
-        public bool interactable;
+        public bool interactable = true;
     }
 }
 

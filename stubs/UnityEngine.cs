@@ -122,10 +122,7 @@ public class Rigidbody : Component
     }
 }
 
-public class Collision
-{
-    public GameObject gameObject;
-}
+public record Collision(GameObject gameObject);
 
 public class Renderer : Component
 {

@@ -58,7 +58,8 @@ public class GameTests
     public void Score()
     {
         PlayerPrefs.SetInt("heart", 2);
-        Assert.Contains("hoop\nvibrate\nLEVEL:  1, hearts 2, turn 0, velocity (0, 0, 80), win", Launched("fall", "wait 0.9"));
+        Assert.Contains("hoop\nvibrate\nLEVEL:  1, hearts 2, turn 0, velocity (0, 0, 80), win", Launched("fall"));
+        Assert.StartsWith("LEVEL:  1", Play("wait 0.9"));
         Assert.Contains("LEVEL:  2, hearts 3", Play("wait 0.1"));
         Assert.Equal(1, PlayerPrefs.GetInt("1"));
         Assert.DoesNotContain("win", Play("fall", "wait 1"));
