@@ -23,7 +23,6 @@ public static class Host
     public static void Start()
     {
         SceneManager.scenes = ["menu", "levels", .. Enumerable.Range(1, 100).Select(n => n.ToString())];
-        Time.deltaTime = 0.02f;
         Build(0);
         Console.WriteLine(Show());
     }
@@ -31,18 +30,20 @@ public static class Host
     public static void Step(string line)
     {
         string[] word = line.Split(' ');
-        Vector3 mouse = word.Length > 2 ? new Vector3(float.Parse(word[1]), float.Parse(word[2]), 0) : Input.mousePosition;
+        Vector3 mouse = word.Length > 2 ? new(float.Parse(word[1]), float.Parse(word[2]), 0) : Input.mousePosition;
         float end = Time.time + (word[0] == "wait" ? float.Parse(word[1]) : 0);
         switch (word[0])
         {
             case "click":
-                Button button = picker?.allLevels.FirstOrDefault(b => b.transform.name == word[1]);
-                if (button && button.interactable)
+                if (picker?.allLevels.FirstOrDefault(b => b.transform.name == word[1]) is { interactable: true } button)
                 {
                     EventSystem.current.currentSelectedGameObject = button.gameObject;
                     picker.buttonClick();
                 }
-                Active().ForEach(o => o.SendMessage(word[1]));
+                if (!launcher || word[1] is "home" or "mute")
+                {
+                    Active().ForEach(o => o.SendMessage(word[1]));
+                }
                 break;
             case "press":
                 Input.mouseDown = Input.mouse = true;
@@ -58,13 +59,13 @@ public static class Host
                 Input.key = word[1];
                 break;
             case "fall":
-                launcher.transform.position = new Vector3(0, -1, 0);
+                launcher?.transform.position = new(0, -1, 0);
                 break;
             case "stop":
-                launcher.GetComponent<Rigidbody>().velocity = default;
+                launcher?.GetComponent<Rigidbody>().velocity = default;
                 break;
             case "hit":
-                launcher.gameObject.SendMessage("OnCollisionEnter", new Collision(objects.Find(o => o.tag == word[1])));
+                launcher?.gameObject.SendMessage("OnCollisionEnter", new Collision(objects.Find(o => o.tag == word[1])));
                 break;
         }
         Input.mousePosition = mouse;
@@ -98,7 +99,7 @@ public static class Host
 
     static GameObject Make(string name, GameObject parent = null)
     {
-        GameObject o = new GameObject(name);
+        GameObject o = new(name);
         o.transform.SetParent(parent?.transform);
         objects.Add(o);
         return o;

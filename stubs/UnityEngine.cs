@@ -53,7 +53,7 @@ public class GameObject : Object
 
     public T AddComponent<T>() where T : Component, new()
     {
-        T component = new T { gameObject = this };
+        T component = new() { gameObject = this };
         components.Add(component);
         return component;
     }
@@ -158,7 +158,7 @@ public static class Application
 
 public static class Time
 {
-    public static float time, deltaTime, fixedDeltaTime = 0.02f;
+    public static float time, deltaTime = 0.02f, fixedDeltaTime = 0.02f;
 }
 
 public static class Input
