@@ -44,7 +44,7 @@ public class GameTests
     public void Aim()
     {
         Assert.Contains("aim 0.5, turn -40,", Level("press 0 0", "drag 100 0"));
-        Assert.Contains("aim 1.5,", Play("drag 100 1000"));
+        Assert.Contains("aim 1.5,", Play("drag 100 1000", "release"));
     }
 
     [Fact]
