@@ -89,9 +89,9 @@ public class BallLauncher : MonoBehaviour
             Invoke("next", 1f);
         }
 
-        // Velocity of exactly zero after launch is a miss. Lives wrap from 1 back to 3 rather than
+        // A sleeping ball after launch is a miss. Lives wrap from 1 back to 3 rather than
         // reaching 0.
-        if(rb.velocity == new Vector3(0,0,0) && launched)
+        if(rb.velocity == new Vector3(0,0,0) && launched && rb.IsSleeping())
         {
             if(PlayerPrefs.GetInt("heart") > 1)
             {
@@ -131,15 +131,14 @@ public class BallLauncher : MonoBehaviour
             
             transform.GetChild(0).transform.localScale = new Vector3(0.2f, dist * 2.5f, 1f);
             // Horizontal mouse movement turns the launcher around the Y axis.
-            transform.Rotate(new Vector3(0, -rotationX * 200 * Time.deltaTime, 0));
+            transform.Rotate(new Vector3(0, -rotationX * 200 * Time.fixedDeltaTime, 0));
         }
         if (Input.GetMouseButtonUp(0) && launched == false)
         {
             launched = true;
             gameObject.GetComponentInChildren<SpriteRenderer>().enabled = false;
-            // Force depends on frame time. With dist 0.6 and deltaTime 0.02, it is 12000 along
-            // local Z.
-            rb.AddRelativeForce(0, 0, 5000 * dist * 200 * Time.deltaTime);
+            // With dist 0.6 and fixedDeltaTime 0.02, it is 12000 along local Z.
+            rb.AddRelativeForce(0, 0, 5000 * dist * 200 * Time.fixedDeltaTime);
         }
 
     }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's scene loading: the host in example/ sets the build list and builds the loaded scene.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement;
@@ -13,16 +12,5 @@ public static class SceneManager
 
     public static Scene GetActiveScene() => new Scene(scenes[active], active);
     public static void LoadScene(string sceneName) => LoadScene(scenes.IndexOf(sceneName));
-
-    public static void LoadScene(int sceneBuildIndex)
-    {
-        if (sceneBuildIndex >= 0 && sceneBuildIndex < scenes.Count)
-        {
-            loaded = sceneBuildIndex;
-        }
-        else
-        {
-            Console.WriteLine("error: no scene " + sceneBuildIndex);
-        }
-    }
+    public static void LoadScene(int sceneBuildIndex) => loaded = sceneBuildIndex < scenes.Count ? sceneBuildIndex : loaded;
 }

@@ -120,6 +120,8 @@ public class Rigidbody : Component
         float angle = transform.eulerAngles.y * MathF.PI / 180, step = Time.fixedDeltaTime;
         velocity = velocity + new Vector3((x * MathF.Cos(angle) + z * MathF.Sin(angle)) * step, y * step, (z * MathF.Cos(angle) - x * MathF.Sin(angle)) * step);
     }
+
+    public bool IsSleeping() => velocity == default;
 }
 
 public record Collision(GameObject gameObject);

@@ -11,6 +11,7 @@ public class GameTests
     {
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
+        Time.deltaTime = 0.02f;
         Host.Start();
     }
 
@@ -43,6 +44,7 @@ public class GameTests
     [Fact]
     public void Aim()
     {
+        Time.deltaTime = 0.01f;
         Assert.Contains("aim 0.5, turn -40,", Level("press 0 0", "drag 100 0"));
         Assert.Contains("aim 1.5,", Play("drag 100 1000", "release"));
     }
@@ -50,6 +52,7 @@ public class GameTests
     [Fact]
     public void Launch()
     {
+        Time.deltaTime = 0.01f;
         Assert.Contains("3, turn 0, velocity (0, 0, 80)", Launched());
     }
 
