@@ -11,7 +11,7 @@ public class BallLauncher : MonoBehaviour
     float rotationX;
     float scaleY;
     float myPos;
-    bool launched, unusedFlag;
+    bool launched;
     Vector3 touchpos, offset, desiredpos;
     public GameObject winParticle;
     AudioSource sound;
