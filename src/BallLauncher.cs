@@ -91,7 +91,7 @@ public class BallLauncher : MonoBehaviour
 
         // A sleeping ball after launch is a miss. Lives wrap from 1 back to 3 rather than
         // reaching 0.
-        if(rb.velocity == new Vector3(0,0,0) && launched && rb.IsSleeping())
+        if(rb.velocity == Vector3.zero && launched && rb.IsSleeping())
         {
             if(PlayerPrefs.GetInt("heart") > 1)
             {

@@ -81,6 +81,8 @@ public class Transform : Component
 
 public record struct Vector3(float x, float y, float z)
 {
+    public static Vector3 zero => default;
+
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 
     public static float Distance(Vector3 a, Vector3 b) => System.Numerics.Vector3.Distance(new(a.x, a.y, a.z), new(b.x, b.y, b.z));
