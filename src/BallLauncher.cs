@@ -129,7 +129,7 @@ public class BallLauncher : MonoBehaviour
             
             rotationX = Input.GetAxis("Mouse X");
             
-            transform.GetChild(0).transform.localScale = new Vector3(0.2f, dist * 2.5f, 1f);
+            transform.GetChild(0).localScale = new Vector3(0.2f, dist * 2.5f, 1f);
             // Horizontal mouse movement turns the launcher around the Y axis.
             transform.Rotate(new Vector3(0, -rotationX * 200 * Time.fixedDeltaTime, 0));
         }

@@ -18,7 +18,7 @@ public class levelSelect : MonoBehaviour
             // Needs at least 100 children. Names become "1".."100" and are used as scene names
             // when clicked.
             transform.GetChild(i).name = (i + 1).ToString();
-            transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
+            transform.GetChild(i).GetChild(0).GetComponent<Text>().text = (i + 1).ToString();
         }
 
         for(int i=0; i < allLevels.Length; i++)
